@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class FloorController : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnTriggerEnter(Collider other){
+		if(other.tag == "Player"){
+        	// make the player controller disappear
+			Destroy (other.gameObject);
+			// State 1 means the run ended in failure; the GUI and the score submission react to
+			// it.
+			GameController.gameState = 1;
+		}
+		
+		if(other.tag == "Ragdoll"){
+			// Destroys the first object found with the Ragdoll tag, which need not be the one that
+			// entered.
+			Destroy (GameObject.FindGameObjectWithTag("Ragdoll").gameObject);
+		}
+	}
+}
