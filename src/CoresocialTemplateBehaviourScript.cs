@@ -1,6 +1,5 @@
 using UnityEngine;
 using Scoreloop.CoreSocial.API;
-using Scoreloop.CoreSocial.SocialF;
 using Scoreloop.CoreSocial.API.Model;
 
 /// <summary>

@@ -6,6 +6,10 @@ public class GameController : MonoBehaviour
 	/// 0 = playing, 1 = failed, 2 = finished (as used by the GUI).
 	/// </summary>
 	public static int gameState = 0;
+	public static class GameState {
+		public const int RUNNING = 0;
+		public const int GAME_OVER = 1;
+	}
 	public static int numberOfBars;
 	public static bool preStart = true;
 	public static int soundOnOff = 0;
