@@ -103,4 +103,33 @@ public abstract class GameTest : IDisposable
 			Host.Frame();
 		Assert.Equal(level, Application.loadedLevelName);
 	}
+
+	/// <summary>
+	/// The in-game menu as a level holds it, seen by its own camera "Camera" high above the level.
+	/// </summary>
+	protected static GameGui Gui()
+	{
+		MakeCamera("Camera").transform.position = new Vector3(0, 50, 0);
+		GameGui gui = Make<GameGui>("Gui");
+		gui.restartText = Button<TextMesh>("Restart", -3, 52);
+		gui.exitText = Button<TextMesh>("Exit", -1, 52);
+		gui.nextMissionText = Button<TextMesh>("Next mission", 1, 52);
+		gui.pauseButton = Button<BoxCollider>("Pause", 3, 52).gameObject;
+		gui.missionFailedText = Make<TextMesh>("Mission failed");
+		gui.pausedMenu = Make("Paused menu");
+		gui.pausedExit = Button<TextMesh>("Paused exit", -3, 48);
+		gui.pausedResume = Button<TextMesh>("Paused resume", -1, 48);
+		gui.pausedRestart = Button<TextMesh>("Paused restart", 1, 48);
+		foreach (TextMesh item in new TextMesh[] { gui.pausedExit, gui.pausedResume, gui.pausedRestart })
+			item.transform.parent = gui.pausedMenu.transform;
+		gui.gear = Make("Gear");
+		gui.bar1 = Make("Bar1");
+		gui.bar2 = Make("Bar2");
+		gui.bar3 = Make("Bar3");
+		foreach (GameObject bar in new GameObject[] { gui.bar1, gui.bar2, gui.bar3 })
+			bar.transform.parent = gui.gear.transform;
+		return gui;
+	}
+
+	protected static void Click(Component target) { Click(GameObject.Find("Camera").camera, target); }
 }

@@ -170,11 +170,22 @@ namespace UnityEngine
 					Awake((MonoBehaviour)c);
 		}
 
+		/// <summary>
+		/// Behaviours that are to be destroyed at this frame's end get no more of the frame's messages.
+		/// </summary>
 		static void CallAll(string message)
 		{
 			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && b.enabled && b.gameObject.active)
+				if (b.started && b.enabled && b.gameObject.active && !Doomed(b))
 					Call(b, message, null);
+		}
+
+		static bool Doomed(Component c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+				if (doomed.Contains(t.gameObject))
+					return true;
+			return doomed.Contains(c);
 		}
 
 		internal static void Send(GameObject go, string message, object argument)
