@@ -132,4 +132,17 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static void Click(Component target) { Click(GameObject.Find("Camera").camera, target); }
+
+	/// <summary>
+	/// A new level: the game, the following main camera, a Block and further ground, and the runner, not yet started.
+	/// </summary>
+	protected static RunnerController RunnerLevel(float spawnY = 1, string groundTag = "Block", string groundName = "Block")
+	{
+		Host.Reset();
+		Make<GameController>("GameController");
+		LevelScene.MainCamera();
+		Box("Block", -50, -1, 1, 0);
+		LevelScene.Box(groundName, groundTag, new Vector3(1, -1, -2), new Vector3(200, 0, 2), false);
+		return LevelScene.Runner(new Vector3(0, spawnY, 0));
+	}
 }

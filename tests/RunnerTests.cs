@@ -6,17 +6,11 @@ public class RunnerTests : GameTest
 	RunnerController runner;
 	SmoothFollowCamera2D follow;
 
-	/// <summary>
-	/// A new level: the game, the following camera, a Block and further ground, and the runner, not yet started.
-	/// </summary>
 	RunnerController Level(float spawnY = 1, string groundTag = "Block", string groundName = "Block")
 	{
-		Host.Reset();
-		Make<GameController>("GameController");
-		follow = LevelScene.MainCamera();
-		Box("Block", -50, -1, 1, 0);
-		LevelScene.Box(groundName, groundTag, new Vector3(1, -1, -2), new Vector3(200, 0, 2), false);
-		return runner = LevelScene.Runner(new Vector3(0, spawnY, 0));
+		runner = RunnerLevel(spawnY, groundTag, groundName);
+		follow = Camera.mainCamera.GetComponent<SmoothFollowCamera2D>();
+		return runner;
 	}
 
 	Vector3 Velocity { get { return runner.rigidbody.velocity; } }
