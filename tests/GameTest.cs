@@ -78,6 +78,16 @@ public abstract class GameTest : IDisposable
 		Host.Frame();
 	}
 
+	/// <summary>
+	/// The mouse pressed at a screen point, for a frame.
+	/// </summary>
+	protected static void PressAt(float x, float y)
+	{
+		Input.mousePosition = new Vector3(x, y, 0);
+		Input.PressMouse(0);
+		Host.Frame();
+	}
+
 	protected static void Key(KeyCode key)
 	{
 		Input.PressKey(key);

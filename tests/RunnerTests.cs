@@ -17,9 +17,7 @@ public class RunnerTests : GameTest
 
 	static void Drag(float dx, float dy)
 	{
-		Input.mousePosition = new Vector3(500, 400, 0);
-		Input.PressMouse(0);
-		Host.Frame();
+		PressAt(500, 400);
 		Input.mousePosition = new Vector3(500 + dx, 400 + dy, 0);
 		Host.Frame();
 		Input.ReleaseMouse(0);

@@ -111,9 +111,7 @@ public class ScoresTests : GameTest
 		screen.settings = Make<GUIText>("Settings");
 		screen.scoresText = Make<GUIText>("Scores");
 		Host.Frame();
-		Input.mousePosition = new Vector3(500, 100, 0);
-		Input.PressMouse(0);
-		Host.Frame();
+		PressAt(500, 100);
 		Input.mousePosition = new Vector3(500, 484, 0);
 		Host.Frames(30);
 		Assert.Equal(1.4f, screen.scoresText.transform.position.y, 2);
@@ -144,9 +142,7 @@ public class ScoresTests : GameTest
 	{
 		form.userName = login;
 		form.userEmail = email;
-		Input.mousePosition = new Vector3(512, 154, 0);
-		Input.PressMouse(0);
-		Host.Frame();
+		PressAt(512, 154);
 		Input.ReleaseMouse(0);
 		Assert.Equal("update in progress", form.messageText.text);
 		Assert.False(form.saveText.enabled);

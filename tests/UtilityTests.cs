@@ -60,9 +60,7 @@ public class UtilityTests : GameTest
 	{
 		ScrollingList list = Make<ScrollingList>("List", 0, 5);
 		Host.Frame();
-		Input.mousePosition = new Vector3(0, 300, 0);
-		Input.PressMouse(0);
-		Host.Frame();
+		PressAt(0, 300);
 		Input.mousePosition = new Vector3(0, 400, 0);
 		Host.Frames(2);
 		Assert.Equal(7, list.transform.position.y, 3);

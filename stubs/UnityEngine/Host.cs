@@ -260,7 +260,7 @@ namespace UnityEngine
 		/// Copies a game object with its children and components, fields included; references inside the copied
 		/// hierarchy point at the copy.
 		/// </summary>
-		internal static Object Instantiate(Object original, Transform parent)
+		internal static Object Instantiate(Object original)
 		{
 			if (original == null)
 				throw new ArgumentException("The thing you want to instantiate is null.");

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, Escape, UpArrow, DownArrow, RightArrow, LeftArrow, LeftAlt, RightAlt }
+	public enum KeyCode { Space, Escape, UpArrow, DownArrow, RightArrow, LeftArrow, LeftAlt, RightAlt }
 
 	public static class Time
 	{

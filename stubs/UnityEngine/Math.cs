@@ -28,9 +28,7 @@ namespace UnityEngine
 		public void Normalize() { this = normalized; }
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -148,8 +146,6 @@ namespace UnityEngine
 		// Row-major: m[row * 4 + column].
 		float[] m;
 
-		public float this[int row, int column] { get { return m == null ? (row == column ? 1 : 0) : m[row * 4 + column]; } }
-
 		/// <summary>
 		/// Translation, rotation and scale in one matrix: the rotation's columns scaled, the translation in the last column.
 		/// </summary>
@@ -207,8 +203,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random generator = new System.Random();
-
-		public static int seed { set { generator = new System.Random(value); } }
 
 		/// <summary>
 		/// An integer from min up to but not including max.

@@ -33,11 +33,11 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Host.Destroy(obj); }
 
-		public static Object Instantiate(Object original) { return Host.Instantiate(original, null); }
+		public static Object Instantiate(Object original) { return Host.Instantiate(original); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject copy = (GameObject)Host.Instantiate(original, null);
+			GameObject copy = (GameObject)Host.Instantiate(original);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;

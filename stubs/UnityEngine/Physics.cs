@@ -34,7 +34,7 @@ namespace UnityEngine
 		internal Vector3 min { get { return transform.position + center - halfSize; } }
 		internal Vector3 max { get { return transform.position + center + halfSize; } }
 
-		internal bool Live { get { return enabled && gameObject.active && !gameObject.prefab && !destroyed; } }
+		internal bool Live { get { return enabled && gameObject.active; } }
 
 		internal Rigidbody attachedRigidbody
 		{
@@ -103,12 +103,11 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1;
 
 		/// <summary>
-		/// A continuous force over one physics step.
+		/// A continuous force over one physics step, on a mass of 1.
 		/// </summary>
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
+		public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
 
 		/// <summary>
 		/// Pushes away from the explosion, weaker with distance, nothing beyond radius.
