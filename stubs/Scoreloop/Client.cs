@@ -235,7 +235,7 @@ namespace Scoreloop.CoreSocial.API
 	/// </summary>
 	public static class ScoreloopService
 	{
-		public static User SessionUser;
+		internal static User SessionUser;
 		public static List<string> Achievements;
 		static List<User> users;
 		static List<Score> scores;
@@ -243,11 +243,11 @@ namespace Scoreloop.CoreSocial.API
 		static ScoreloopService() { Reset(); }
 
 		/// <summary>
-		/// Starts over with only the session user, who has a login and a country and no email.
+		/// Starts over with only the session user, "player" from "PL", who has no email.
 		/// </summary>
-		public static void Reset(string login = "player", string country = "PL")
+		public static void Reset()
 		{
-			SessionUser = new User { Login = login, Country = country };
+			SessionUser = new User { Login = "player", Country = "PL" };
 			users = new List<User> { SessionUser };
 			scores = new List<Score>();
 			Achievements = new List<string>();

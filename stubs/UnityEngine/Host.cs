@@ -12,7 +12,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Real seconds per frame, before Time.timeScale.
 		/// </summary>
-		public static float frameLength = 0.02f;
+		const float frameLength = 0.02f;
 		public static string openedURL;
 		public static bool quitAsked;
 

@@ -208,7 +208,6 @@ namespace UnityEngine
 		/// An integer from min up to but not including max.
 		/// </summary>
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 
 	public struct Keyframe
@@ -222,7 +221,7 @@ namespace UnityEngine
 
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
+		Keyframe[] keys;
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
