@@ -1,7 +1,6 @@
 // Stand-in for the engine's object model (UnityEngine): objects, game objects and their components.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
