@@ -13,12 +13,7 @@ namespace UnityEngine
 		/// </summary>
 		public static Camera mainCamera
 		{
-			get {
-				foreach (GameObject go in Host.Running())
-					if (go.tag == "MainCamera" && go.camera != null && go.camera.enabled)
-						return go.camera;
-				return null;
-			}
+			get { return Host.Running<Camera>().Find(c => c.tag == "MainCamera" && c.enabled); }
 		}
 
 		/// <summary>
@@ -69,20 +64,18 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Advance(float seconds)
 		{
-			foreach (GameObject go in Host.Running())
-				foreach (Component c in go.components.ToArray()) {
-					AudioSource s = c as AudioSource;
-					if (s != null && s.playing) {
-						s.time += seconds;
-						float length = s.clip == null ? 0 : s.clip.length;
-						if (s.time >= length && s.loop && length > 0)
-							s.time %= length;
-						else if (s.time >= length)
-							s.Stop();
-					}
-					if (s != null && s.oneShot && !s.playing)
-						Object.Destroy(go);
+			foreach (AudioSource s in Host.Running<AudioSource>()) {
+				if (s.playing) {
+					s.time += seconds;
+					float length = s.clip == null ? 0 : s.clip.length;
+					if (s.time >= length && s.loop && length > 0)
+						s.time %= length;
+					else if (s.time >= length)
+						s.Stop();
 				}
+				if (s.oneShot && !s.playing)
+					Object.Destroy(s.gameObject);
+			}
 		}
 	}
 

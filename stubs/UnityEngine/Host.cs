@@ -128,19 +128,22 @@ namespace UnityEngine
 
 		internal static List<GameObject> Running() { return objects.FindAll(go => go.active && !go.destroyed); }
 
-		static List<MonoBehaviour> Behaviours()
+		/// <summary>
+		/// The components of a kind on the running objects, as they are now.
+		/// </summary>
+		internal static List<T> Running<T>() where T : Component
 		{
-			List<MonoBehaviour> all = new List<MonoBehaviour>();
+			List<T> all = new List<T>();
 			foreach (GameObject go in Running())
 				foreach (Component c in go.components)
-					if (c is MonoBehaviour)
-						all.Add((MonoBehaviour)c);
+					if (c is T)
+						all.Add((T)c);
 			return all;
 		}
 
 		static void StartAll()
 		{
-			List<MonoBehaviour> all = Behaviours();
+			List<MonoBehaviour> all = Running<MonoBehaviour>();
 			foreach (MonoBehaviour b in all)
 				Awake(b);
 			foreach (MonoBehaviour b in all)
@@ -175,7 +178,7 @@ namespace UnityEngine
 		/// </summary>
 		static void CallAll(string message)
 		{
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in Running<MonoBehaviour>())
 				if (b.started && b.enabled && b.gameObject.active && !Doomed(b))
 					Call(b, message, null);
 		}

@@ -53,11 +53,7 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Host.Running())
-				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c))
-						return c;
-			return null;
+			return Host.Running<Component>().Find(c => type.IsInstanceOfType(c));
 		}
 	}
 

@@ -167,15 +167,7 @@ namespace UnityEngine
 
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		internal static List<Collider> Colliders()
-		{
-			List<Collider> all = new List<Collider>();
-			foreach (GameObject go in Host.Running())
-				foreach (Component c in go.components)
-					if (c is Collider && ((Collider)c).enabled)
-						all.Add((Collider)c);
-			return all;
-		}
+		static List<Collider> Colliders() { return Host.Running<Collider>().FindAll(c => c.enabled); }
 
 		/// <summary>
 		/// The nearest enabled collider of an active object along the ray within distance; triggers count.
@@ -206,10 +198,9 @@ namespace UnityEngine
 		{
 			List<Collider> all = Colliders();
 			List<Collider> solids = all.FindAll(c => !c.isTrigger);
-			foreach (GameObject go in Host.Running())
-				foreach (Component c in go.components.ToArray())
-					if (c is Rigidbody && !((Rigidbody)c).isKinematic)
-						((Rigidbody)c).Step(dt, solids);
+			foreach (Rigidbody body in Host.Running<Rigidbody>())
+				if (!body.isKinematic)
+					body.Step(dt, solids);
 
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
