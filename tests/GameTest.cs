@@ -1,5 +1,6 @@
 using System;
 using Scoreloop.CoreSocial.API;
+using Scoreloop.CoreSocial.API.Model;
 using UnityEngine;
 using Xunit;
 
@@ -154,5 +155,19 @@ public abstract class GameTest : IDisposable
 		Box("Block", -50, -1, 1, 0);
 		LevelScene.Box(groundName, groundTag, new Vector3(1, -1, -2), new Vector3(200, 0, 2), false);
 		return LevelScene.Runner(new Vector3(0, spawnY, 0));
+	}
+
+	/// <summary>
+	/// The board that the game's scores controller loads for the search type, or null when none comes.
+	/// </summary>
+	protected static Score[] Loaded(int searchType)
+	{
+		Score[] board = null;
+		NotificationListener<Score[]> read = (scores, context) => board = scores;
+		NotificationDispatcher<Score[]>.AddReceiver(read);
+		OnlineScoresController.instance.GetScores(0, searchType);
+		Host.Frames(2);
+		NotificationDispatcher<Score[]>.RemoveReceiver(read);
+		return board;
 	}
 }

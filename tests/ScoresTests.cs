@@ -12,17 +12,6 @@ public class ScoresTests : GameTest
 		Host.Frame();
 	}
 
-	static Score[] Loaded(int searchType)
-	{
-		Score[] board = null;
-		NotificationListener<Score[]> read = (scores, context) => board = scores;
-		NotificationDispatcher<Score[]>.AddReceiver(read);
-		OnlineScoresController.instance.GetScores(0, searchType);
-		Host.Frames(2);
-		NotificationDispatcher<Score[]>.RemoveReceiver(read);
-		return board;
-	}
-
 	[Fact]
 	public void TheBoardListsRanksBestFirstFromItsOffsetWithLongLoginsCut()
 	{

@@ -1,4 +1,3 @@
-using Scoreloop.CoreSocial.API.Model;
 using UnityEngine;
 using Xunit;
 
@@ -59,12 +58,6 @@ public class SurvivalTests : GameTest
 		Assert.Equal(1, GameController.gameState);
 		Assert.InRange(DistanceCounter.distance, 70, 80);
 		Assert.Equal(DistanceCounter.distance, PlayerPrefs.GetInt("LocalScore"));
-		Score[] board = null;
-		NotificationListener<Score[]> read = (scores, context) => board = scores;
-		NotificationDispatcher<Score[]>.AddReceiver(read);
-		OnlineScoresController.instance.GetScores(0, 0);
-		Host.Frames(2);
-		NotificationDispatcher<Score[]>.RemoveReceiver(read);
-		Assert.Equal(PlayerPrefs.GetInt("LocalScore"), Assert.Single(board).Result);
+		Assert.Equal(PlayerPrefs.GetInt("LocalScore"), Assert.Single(Loaded(0)).Result);
 	}
 }
