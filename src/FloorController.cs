@@ -22,9 +22,7 @@ public class FloorController : MonoBehaviour {
 		}
 		
 		if(other.tag == "Ragdoll"){
-			// Destroys the first object found with the Ragdoll tag, which need not be the one that
-			// entered.
-			Destroy (GameObject.FindGameObjectWithTag("Ragdoll").gameObject);
+			Destroy (other.gameObject);
 		}
 	}
 }

@@ -127,7 +127,7 @@ public class LevelHolder : MonoBehaviour {
 			if(Physics.Raycast(ray, out rayCastHit))
 			{
 				// Clicking a locked level selects nothing.
-				if(rayCastHit.collider == this.collider && unlocked == true)
+				if(rayCastHit.collider == this.collider && unlocked == true && neededAluminium <= LevelsController.sumOfAluminium)
 				{
 					selectedLevel = this as LevelHolder;
 				}

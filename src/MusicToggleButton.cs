@@ -11,11 +11,13 @@ public class MusicToggleButton : MonoBehaviour {
 			
 			if(collider.Raycast(ray, out rayCastHit, 100))
 			{
-				// Toggles only the sound flag; musicOnOff is left unchanged.
-				if(GameController.soundOnOff == 0){
-					GameController.soundOnOff = 1;
+				// Toggles the music flag that BackgroundMusic follows, saved as SoundButton saves its own.
+				if(GameController.musicOnOff == 0){
+					GameController.musicOnOff = 1;
+					PlayerPrefs.SetInt("musicOnOff",1);
 				}else{
-					GameController.soundOnOff = 0;
+					GameController.musicOnOff = 0;
+					PlayerPrefs.SetInt("musicOnOff",0);
 				}
 			}
 		}

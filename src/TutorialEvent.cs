@@ -6,9 +6,6 @@ using UnityEngine;
 public class TutorialEvent : MonoBehaviour {
 	public GameObject tutorialMenu;
 	public RunnerController runnerController;
-	/// <summary>
-	/// SwipeRight is never checked in Update, so a prompt requiring it is never cleared.
-	/// </summary>
 	public enum RequiredActions{SwipeUp,SwipeDown,SwipeLeft,SwipeRight,Tap};
 	public RequiredActions requiredAction=RequiredActions.SwipeDown;
 
@@ -37,6 +34,12 @@ public class TutorialEvent : MonoBehaviour {
 			}
 			
 			if(runnerController.swipeLeft && requiredAction==RequiredActions.SwipeLeft){
+				GameController.isTutorialVisible=false;
+				tutorialMenu.SetActiveRecursively(false);
+				Destroy(gameObject);
+			}
+			
+			if(runnerController.swipeRight && requiredAction==RequiredActions.SwipeRight){
 				GameController.isTutorialVisible=false;
 				tutorialMenu.SetActiveRecursively(false);
 				Destroy(gameObject);

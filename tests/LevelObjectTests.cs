@@ -101,6 +101,9 @@ public class LevelObjectTests : GameTest
 		Host.Frame();
 		Assert.True(player == null);
 		Assert.Equal(1, GameController.gameState);
+		GameObject resting = Body("Ragdoll", 30, 0), falling = Body("Ragdoll", 20, 0);
+		Host.Frame();
+		Assert.True(falling == null && resting != null);
 
 		EasterEgg again = Make<EasterEgg>("Egg again");
 		again.prefName = "egg 1";
@@ -112,7 +115,7 @@ public class LevelObjectTests : GameTest
 	public void ATutorialStopsTheGameUntilItsActionIsDone()
 	{
 		foreach (TutorialEvent.RequiredActions action in new[] { TutorialEvent.RequiredActions.SwipeUp,
-			TutorialEvent.RequiredActions.SwipeDown, TutorialEvent.RequiredActions.SwipeLeft, TutorialEvent.RequiredActions.Tap }) {
+			TutorialEvent.RequiredActions.SwipeDown, TutorialEvent.RequiredActions.SwipeLeft, TutorialEvent.RequiredActions.SwipeRight, TutorialEvent.RequiredActions.Tap }) {
 			RunnerController runner = RunnerLevel();
 			TutorialEvent tutorial = Make<TutorialEvent>("Tutorial");
 			tutorial.runnerController = runner;
@@ -128,7 +131,7 @@ public class LevelObjectTests : GameTest
 			if (action == TutorialEvent.RequiredActions.Tap)
 				Input.PressMouse(0);
 			else
-				Input.PressKey(action == TutorialEvent.RequiredActions.SwipeUp ? KeyCode.UpArrow : action == TutorialEvent.RequiredActions.SwipeDown ? KeyCode.DownArrow : KeyCode.LeftArrow);
+				Input.PressKey(new[] { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow }[(int)action]);
 			Host.Frames(2);
 			Assert.False(GameController.isTutorialVisible || tutorial.tutorialMenu.active);
 			Assert.Equal(1, Time.timeScale);

@@ -121,6 +121,7 @@ public class LevelSelectTests : GameTest
 		Assert.Equal("You need 7 more aluminium\nbars to go to the next city", short_.aluminiumLockedText.text);
 		Assert.True(open.levelOpen.active && open.levelNumber.active && !open.star1.active);
 		Click(camera, locked);
+		Click(camera, short_);
 		Assert.Null(LevelHolder.selectedLevel);
 		Click(camera, select.backButton);
 		Assert.Equal("room", Application.loadedLevelName);

@@ -83,8 +83,9 @@ public class MenuTests : GameTest
 		Click(camera, sound);
 		Assert.Equal(0, PlayerPrefs.GetInt("soundOnOff"));
 		Click(camera, toggle);
-		Assert.Equal(1, GameController.soundOnOff);
-		Assert.Equal(0, PlayerPrefs.GetInt("soundOnOff"));
+		Assert.Equal(0, GameController.soundOnOff);
+		Assert.Equal(1, GameController.musicOnOff);
+		Assert.Equal(1, PlayerPrefs.GetInt("musicOnOff"));
 	}
 
 	[Fact]
