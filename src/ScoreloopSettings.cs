@@ -27,6 +27,7 @@ public class ScoreloopSettings : MonoBehaviour {
 		
 		if(Input.GetMouseButtonDown(0)&&backButtonImage.HitTest(Input.mousePosition))
 		{
+			LoadingController.LoadLevel("scores");
 		}
 		
 		if(Input.GetMouseButtonDown(0)&&saveText.HitTest(Input.mousePosition))

@@ -33,9 +33,11 @@ public class ScoresScreen : MonoBehaviour {
 		
 		if(Input.GetMouseButtonDown(0)&&backButtonImage.HitTest(Input.mousePosition))
 		{
+			LoadingController.LoadLevel("levels");
 		}
 		if(Input.GetMouseButtonDown(0)&&settings.HitTest(Input.mousePosition))
 		{
+			LoadingController.LoadLevel("settings");
 		}
 		
 		

@@ -92,14 +92,24 @@ public class ScoresTests : GameTest
 		Assert.Equal(awarded.slGameSecret, built.GameSecret);
 	}
 
-	[Fact]
-	public void TheScoresScreenScrollsByDraggingWithinItsBounds()
+	/// <summary>
+	/// The scores scene: the board with its back button top left and its settings button top right.
+	/// </summary>
+	static ScoresScreen Board()
 	{
+		Loading();
 		ScoresScreen screen = Make<ScoresScreen>("Scores screen");
-		screen.backButtonImage = Make<GUIText>("Back");
-		screen.settings = Make<GUIText>("Settings");
+		screen.backButtonImage = Make<GUIText>("Back", 0.1f, 0.9f);
+		screen.settings = Make<GUIText>("Settings", 0.9f, 0.9f);
 		screen.scoresText = Make<GUIText>("Scores");
 		Host.Frame();
+		return screen;
+	}
+
+	[Fact]
+	public void TheScoresScreenScrollsByDraggingWithinItsBoundsAndItsButtonsLeave()
+	{
+		ScoresScreen screen = Board();
 		PressAt(500, 100);
 		Input.mousePosition = new Vector3(500, 484, 0);
 		Host.Frames(30);
@@ -110,6 +120,13 @@ public class ScoresTests : GameTest
 		Input.mousePosition = new Vector3(500, 9000, 0);
 		Host.Frames(30);
 		Assert.Equal(5.9f, screen.scoresText.transform.position.y, 2);
+		Input.ReleaseMouse(0);
+		PressAt(922, 691);
+		AssertLoads("settings");
+		Input.ReleaseMouse(0);
+		Board();
+		PressAt(102, 691);
+		AssertLoads("levels");
 	}
 
 	/// <summary>
@@ -165,5 +182,8 @@ public class ScoresTests : GameTest
 		Assert.Equal("Email is invalid", Saved(form, "neo", "neo"));
 		Assert.Equal("Email and Login is invalid", Saved(form, string.Empty, "neo"));
 		Assert.Equal("Login is already taken", Saved(form, "ann", string.Empty));
+		Loading();
+		PressAt(102, 691);
+		AssertLoads("scores");
 	}
 }
