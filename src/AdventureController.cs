@@ -11,10 +11,12 @@ public class AdventureController : MonoBehaviour {
 	public GameObject selectedCharacter;
 	public bool dialogOn;
 	public float walkSpeed = 4.0f;
+	// The flag as it stood at the end of the last Update, so the start's own click is not taken.
+	bool started;
 	
 	// Update is called once per frame
 	void Update () {
-		if(startMoveCamera && Input.GetMouseButtonDown(0)) {
+		if(started && Input.GetMouseButtonDown(0)) {
 			if(dialogOn){
 				dialogOn = false;
 				selectedCharacter = null;
@@ -42,5 +44,6 @@ public class AdventureController : MonoBehaviour {
 		}else{
 			hero.transform.position += toTarget;
 		}
+		started = startMoveCamera;
 	}
 }

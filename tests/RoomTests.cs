@@ -33,11 +33,12 @@ public class RoomTests : GameTest
 	[Fact]
 	public void AfterTheStartAClickedCharacterIsWalkedToAndTalks()
 	{
-		GameObject hero = Hero(-4);
-		TalkableCharacter character = Character(4, 0);
+		// The title is made first, so it runs first in a frame.
 		TitleController title = Make<TitleController>("Title");
 		title.orthoCamera = camera;
 		title.textButtonStart = Button<BoxCollider>("Start", 0, 3).gameObject;
+		GameObject hero = Hero(-4);
+		TalkableCharacter character = Character(4, 0);
 		LevelsList.finishedLevels = 7;
 		Host.Frame();
 
@@ -45,6 +46,7 @@ public class RoomTests : GameTest
 		Assert.Null(room.selectedCharacter);
 		Click(camera, title.textButtonStart.transform);
 		Assert.True(AdventureController.startMoveCamera);
+		Assert.Equal(-4, room.target.transform.position.x);
 		Click(camera, character);
 		Assert.Equal(character.gameObject, room.selectedCharacter);
 		for (int i = 0; i < 200 && !room.dialogOn; i++)
