@@ -26,6 +26,7 @@ public class LevelObjectTests : GameTest
 	public void MinesKillTheRunnerAndScatterRagdollsAndSurvivorMinesDropOntoBlocks()
 	{
 		RunnerController runner = RunnerLevel();
+		runner.ragdollPrefab.transform.GetChild(0).gameObject.AddComponent<Rigidbody>();
 		Mine mine = Trigger<Mine>(10, 0.5f);
 		mine.explosion = LevelScene.Prefab("Explosion", false);
 		Mine survivor = Trigger<Mine>(20, 5);
@@ -39,6 +40,8 @@ public class LevelObjectTests : GameTest
 		Assert.Equal(1, GameController.gameState);
 		Assert.True(runner == null && mine == null);
 		Assert.NotNull(GameObject.Find("Explosion"));
+		GameObject part = GameObject.Find("Ragdoll part");
+		Assert.True(part.transform.position.x < 10 && part.rigidbody.velocity.x < -10);
 
 		GameObject ragdoll = Body("Ragdoll", 22, 0.5f);
 		ragdoll.rigidbody.isKinematic = false;
@@ -50,6 +53,7 @@ public class LevelObjectTests : GameTest
 		ragdoll.transform.position = new Vector3(20.5f, 0.5f, 0);
 		Host.Frame();
 		Assert.True(survivor == null);
+		Host.Frame();
 		Assert.True(ragdoll.rigidbody.velocity.x > 10 && limb.velocity.x > 0);
 	}
 

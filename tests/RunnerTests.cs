@@ -68,6 +68,10 @@ public class RunnerTests : GameTest
 		Drag(0, -150);
 		Assert.True(runner.animatedObject.animation.IsPlaying("land"));
 		Assert.Equal(1, runner.GetComponent<CapsuleCollider>().height);
+		Host.Frames(25);
+		Assert.NotEqual(1, runner.GetComponent<CapsuleCollider>().height);
+		Drag(0, -150);
+		Assert.Equal(1, runner.GetComponent<CapsuleCollider>().height);
 
 		Key(KeyCode.UpArrow);
 		Host.Frames(10);
@@ -83,7 +87,7 @@ public class RunnerTests : GameTest
 		Assert.Equal(-17, Velocity.x);
 		Key(KeyCode.DownArrow);
 		Host.Frame();
-		Assert.InRange(Velocity.y, -15.2f, -15);
+		Assert.InRange(Velocity.y, -15.25f, -15);
 		Assert.True(runner.animatedObject.animation.IsPlaying("jumpDown"));
 	}
 
@@ -129,6 +133,8 @@ public class RunnerTests : GameTest
 		Host.Frames(150);
 		Assert.Equal(15.6f, Velocity.x, 3);
 		Assert.True(runner.fireParticle.enableEmission && runner.animatedObject.animation.IsPlaying("slide"));
+		Host.Frames(200);
+		Assert.Equal(0.834f, runner.transform.position.y, 2);
 
 		Level(1, "Stairs", "Stairs right");
 		Host.Frames(150);

@@ -79,11 +79,25 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// The clips are art that is not here: a played clip lasts half a second of game time. A Play of the clip already
+	/// playing leaves it running.
+	/// </summary>
 	public class Animation : Behaviour
 	{
+		const float clipLength = 0.5f;
 		string playing;
-		public void Play(string clip) { playing = clip; }
-		public bool IsPlaying(string clip) { return playing == clip; }
+		float end;
+
+		public void Play(string clip)
+		{
+			if (IsPlaying(clip))
+				return;
+			playing = clip;
+			end = Time.time + clipLength;
+		}
+
+		public bool IsPlaying(string clip) { return playing == clip && Time.time < end; }
 	}
 
 	public class GUIText : Behaviour

@@ -1,5 +1,6 @@
 // Stand-in for the engine's physics (UnityEngine): world-aligned boxes, rays, plain rigidbody moves and triggers.
-// Nothing bounces or turns; a body stops at the contact and loses its speed on that axis.
+// Nothing bounces or turns; a body stops at the contact and loses its speed on that axis, and one that starts a step
+// a few hundredths into a solid is set back on that face. Forces change the velocity in the body's next step.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -103,11 +104,13 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool useGravity = true;
 		public bool isKinematic;
+		Vector3 force;
 
 		/// <summary>
-		/// A continuous force over one physics step, on a mass of 1.
+		/// A continuous force over the body's next physics step, on a mass of 1: gathered now, applied after the
+		/// scripts' own velocity writes.
 		/// </summary>
-		public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
+		public void AddForce(Vector3 force) { this.force += force; }
 
 		/// <summary>
 		/// Pushes away from the explosion, weaker with distance, nothing beyond radius.
@@ -120,10 +123,17 @@ namespace UnityEngine
 				AddForce((distance > 1e-4f ? away / distance : Vector3.up) * force * (1 - distance / radius));
 		}
 
+		/// <summary>
+		/// How far into a solid a body may start a step and still be set back on its face.
+		/// </summary>
+		const float sinkRange = 0.05f;
+
 		internal void Step(float dt, List<Collider> solids)
 		{
 			if (useGravity)
 				velocity += Physics.gravity * dt;
+			velocity += force * dt;
+			force = Vector3.zero;
 			Collider own = collider != null && collider.enabled && !collider.isTrigger ? collider : null;
 			for (int axis = 0; axis < 3; axis++) {
 				float move = velocity[axis] * dt;
@@ -134,11 +144,11 @@ namespace UnityEngine
 					foreach (Collider other in solids) {
 						if (other.gameObject == gameObject || !SharesFace(own, other, axis))
 							continue;
-						if (move > 0 && own.max[axis] <= other.min[axis] + 1e-4f && own.max[axis] + move > other.min[axis]) {
+						if (move > 0 && own.max[axis] <= other.min[axis] + sinkRange && own.max[axis] + move > other.min[axis]) {
 							move = other.min[axis] - own.max[axis];
 							stopped = true;
 						}
-						if (move < 0 && own.min[axis] >= other.max[axis] - 1e-4f && own.min[axis] + move < other.max[axis]) {
+						if (move < 0 && own.min[axis] >= other.max[axis] - sinkRange && own.min[axis] + move < other.max[axis]) {
 							move = other.max[axis] - own.min[axis];
 							stopped = true;
 						}
