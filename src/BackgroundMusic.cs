@@ -63,7 +63,7 @@ public class BackgroundMusic : MonoBehaviour {
     /// fades in from silence.
     /// </summary>
     public void startTrack(AudioClip _music, float _volume, bool startNow) {
-        volume = _volume;
+        tempVolume = _volume;
         
         // Same clip already playing keeps its source, so music continues across scenes.
         if (musicForThisScene != _music || sources.Count == 0) {
@@ -93,12 +93,12 @@ public class BackgroundMusic : MonoBehaviour {
         }            
     }
 
-    void OnApplicationPause() {
-        muteOnPause = true;
+    void OnApplicationPause(bool paused) {
+        muteOnPause = paused;
     }
 
-    void OnApplicationFocus() {
-        muteOnPause = true;
+    void OnApplicationFocus(bool focused) {
+        muteOnPause = !focused;
     }
 
     void FixedUpdate () {
@@ -114,7 +114,7 @@ public class BackgroundMusic : MonoBehaviour {
             if (!Application.isLoadingLevel) {
                 // Waits for the level to finish loading; the very first track starts at full
                 // volume since nothing is playing.
-                singleton.startTrack (musicForThisScene, volume, startImmediately || (this == singleton && sources.Count == 0));
+                singleton.startTrack (musicForThisScene, tempVolume, startImmediately || (this == singleton && sources.Count == 0));
                 if (singleton == this) 
                     callSingletonAfterLoad = false;
                 else

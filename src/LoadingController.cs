@@ -30,16 +30,16 @@ public class LoadingController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Losing or gaining focus suppresses music; resume or the next scene load clears it.
+	/// Pausing or losing focus suppresses music; resume, regained focus or the next scene load clears it.
 	/// </summary>
-	void OnApplicationPause() {
+	void OnApplicationPause(bool paused) {
 		if(ChainMusic.instance!=null){
-			ChainMusic.instance.suppress = true;
+			ChainMusic.instance.suppress = paused;
 		}
 	}
-	void OnApplicationFocus() {
+	void OnApplicationFocus(bool focused) {
 		if(ChainMusic.instance!=null){
-			ChainMusic.instance.suppress = true;
+			ChainMusic.instance.suppress = !focused;
 		}
 	}
 	

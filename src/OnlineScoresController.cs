@@ -63,7 +63,7 @@ public class OnlineScoresController : MonoBehaviour {
 		
 		try
 		{
-			client = new ScoreloopClient (new Version("1.0.0"), slGameID, slGameSecret, slGameCurrency);
+			client = new ScoreloopClient (builder);
 			client.CreateSessionController();
 			
 			GameObject leaderboardController = GameObject.Find("New Game Object");

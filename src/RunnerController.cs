@@ -621,10 +621,7 @@ public class RunnerController : MonoBehaviour
                             rotatorObject = null;
                             direction = Directions.Right;
 
-                            // The runner is launched with the pre-flip right value, so it jumps
-                            // off the slider in the original direction even though direction has
-                            // already flipped.
-                            rigidbody.velocity = new Vector3(15f * right, 15f, 0);
+                            rigidbody.velocity = new Vector3(15f, 15f, 0);
                             isOnRotateCounter = 0;
                         }
                     }
@@ -641,7 +638,7 @@ public class RunnerController : MonoBehaviour
                             direction = Directions.Left;
                             rotatorObject = null;
 
-                            rigidbody.velocity = new Vector3(15f * right, 15f, 0);
+                            rigidbody.velocity = new Vector3(-15f, 15f, 0);
                             isOnRotateCounter = 0;
                         }
                     }
@@ -952,7 +949,7 @@ public class RunnerController : MonoBehaviour
                 }
 
                 //tap != touch
-                if (isRotating && Input.GetMouseButton(0) && touchOverburn < 4)
+                if (isRotating && rotatorObject != null && Input.GetMouseButton(0) && touchOverburn < 4)
                 {
                     wasOnTheFloor = true;
                     GameController.PlaySound(bounceSound);

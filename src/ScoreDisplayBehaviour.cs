@@ -45,7 +45,7 @@ public class ScoreDisplayBehaviour : MonoBehaviour
 	{
 		loadingScoresText.SetActiveRecursively(false);
 		
-		string text=string.Empty;
+		string text=title + "\n";
 		
 		// offset skips the first entries, so one board can show ranks further down the list.
 		for (int i = offset; i < scores.Length; i++)

@@ -27,7 +27,7 @@ public class GameGuiTests : GameTest
 		Click(gui.pauseButton.transform);
 		Assert.True(GameController.isPaused && gui.pausedMenu.active);
 		Assert.Equal(0, Time.timeScale);
-		Host.Send("OnApplicationPause");
+		Host.Send("OnApplicationPause", true);
 		Assert.True(music.suppress);
 
 		Click(gui.pausedResume);

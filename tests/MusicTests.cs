@@ -48,19 +48,23 @@ public class MusicTests : GameTest
 	}
 
 	[Fact]
-	public void PauseAndFocusSuppressTheMusicAndTheNextLevelsLoadingLiftsIt()
+	public void PauseAndFocusLossSuppressTheMusicAndResumeOrTheNextLevelsLoadingLiftsIt()
 	{
 		Host.Level("city1", () => Loading());
 		Host.Load("room");
 		ChainMusic music = Chain();
 		Loading();
 		Host.Frame();
-		Host.Send("OnApplicationPause");
+		Host.Send("OnApplicationPause", true);
 		Assert.True(music.suppress);
 		Assert.Empty(Playing(music));
-		music.suppress = false;
-		Host.Send("OnApplicationFocus");
+		Host.Send("OnApplicationPause", false);
+		Assert.Single(Playing(music));
+		Host.Send("OnApplicationFocus", false);
 		Assert.Empty(Playing(music));
+		Host.Send("OnApplicationFocus", true);
+		Assert.Single(Playing(music));
+		Host.Send("OnApplicationFocus", false);
 
 		Application.LoadLevel("city1");
 		Host.Frames(2);
@@ -90,10 +94,12 @@ public class MusicTests : GameTest
 		Host.Frame();
 		Assert.Equal(0, source.volume);
 		GameController.musicOnOff = 0;
-		Host.Frame();
-		Host.Send("OnApplicationFocus");
-		Assert.Equal(0.7f, source.volume, 2);
+		Host.Send("OnApplicationPause", true);
 		Host.Frame();
 		Assert.Equal(0, source.volume);
+		Host.Send("OnApplicationPause", false);
+		Host.Send("OnApplicationFocus", true);
+		Host.Frame();
+		Assert.Equal(0.7f, source.volume, 2);
 	}
 }

@@ -161,13 +161,17 @@ public class RunnerTests : GameTest
 
 		Level();
 		Box("Slider", 20, 0, 21, 60);
-		Box("Untagged", 18.5f, 2, 20, 60, true).AddComponent<SlidingPipe>();
+		Box("Slider", 18.5f, 2, 20, 60, true).AddComponent<SlidingPipe>();
 		Host.Frames(171);
 		Key(KeyCode.UpArrow);
 		Host.Frames(120);
 		Assert.Equal(18.25f, runner.transform.position.x, 3);
 		Assert.InRange(Velocity.y, -10.2f, -9.5f);
 		Assert.True(runner.animatedObject.animation.IsPlaying("bounce"));
+		Input.PressMouse(0);
+		Host.Frame();
+		Assert.Equal(RunnerController.Directions.Left, runner.direction);
+		Assert.Equal(-15, Velocity.x);
 	}
 
 	[Fact]
@@ -183,5 +187,14 @@ public class RunnerTests : GameTest
 		Host.Frame();
 		Assert.False(runner.isRotating);
 		Assert.InRange(Velocity.magnitude, 19, 21);
+
+		Level(6);
+		Box("Untagged", -0.5f, 5.5f, 0.5f, 6.5f, true).AddComponent<RotatorGrip>();
+		Host.Frames(140);
+		Vector3 at = runner.transform.position;
+		Box("Block", at.x - 1, at.y - 1.25f, at.x + 1, at.y - 1.1f);
+		Input.PressMouse(0);
+		Host.Frames(2);
+		Assert.False(runner.isRotating);
 	}
 }

@@ -24,8 +24,9 @@ public class ScoresTests : GameTest
 		board.loadingScoresText = Make("Loading scores");
 		board.yourScore = Make<TextMesh>("Your score");
 		board.offset = 1;
+		board.title = "Best";
 		Host.Frames(3);
-		Assert.Equal("2. averyveryverylongl... scored 90\n3. bob scored 30\n", board.GetComponent<TextMesh>().text);
+		Assert.Equal("Best\n2. averyveryverylongl... scored 90\n3. bob scored 30\n", board.GetComponent<TextMesh>().text);
 		Assert.Equal("your score:\n64\n", board.yourScore.text);
 		Assert.False(board.loadingScoresText.active);
 	}
@@ -67,8 +68,13 @@ public class ScoresTests : GameTest
 	}
 
 	[Fact]
-	public void AnAchievementIsSubmittedToTheService()
+	public void AnAchievementIsSubmittedToTheServiceThatItsAwardsAreSetUpWith()
 	{
+		Host.Reset();
+		OnlineScoresController scores = Make<OnlineScoresController>("OnlineScoresController");
+		scores.awardAsset = new TextAsset("awards");
+		Host.Frame();
+		Assert.Equal("awards", scores.client.Configuration.AwardsContent);
 		OnlineScoresController.instance.ReportAchievement("first run");
 		Host.Frame();
 		Assert.Contains("first run", ScoreloopService.Achievements);

@@ -81,12 +81,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Sends a message, such as OnApplicationPause or OnApplicationFocus, to every running object.
+		/// Sends a message, such as OnApplicationPause or OnApplicationFocus with its state, to every running object.
 		/// </summary>
-		public static void Send(string message)
+		public static void Send(string message, object argument)
 		{
 			foreach (GameObject go in Running())
-				Send(go, message, null);
+				Send(go, message, argument);
 		}
 
 		public static void Frames(int count)
