@@ -409,11 +409,10 @@ public class RunnerController : MonoBehaviour
                 Vector3 leftRayVector = transform.TransformDirection(Vector3.left);
                 RaycastHit colliderLeft;
                 bool leftCollision = Physics.Raycast(transform.position, leftRayVector, out colliderLeft, 2.5f);
+                RaycastHit rightCentralRayHit;
+                bool rightCentralRayCollision = Physics.Raycast(transform.position - new Vector3(0, 0.3f, 0), rightRayVector, out rightCentralRayHit, 0.5f);
                 RaycastHit leftCentralRayHit;
-                // These names are swapped: this ray points right and the one below points left.
-                bool leftCentralRayCollision = Physics.Raycast(transform.position - new Vector3(0, 0.3f, 0), rightRayVector, out leftCentralRayHit, 0.5f);
-                RaycastHit rightCentralRayHit2;
-                bool rightCentralRayCollision2 = Physics.Raycast(transform.position - new Vector3(0, 0.3f, 0), leftRayVector, out rightCentralRayHit2, 0.5f);
+                bool leftCentralRayCollision = Physics.Raycast(transform.position - new Vector3(0, 0.3f, 0), leftRayVector, out leftCentralRayHit, 0.5f);
 
                 bool sliding = false;
 
@@ -462,10 +461,10 @@ public class RunnerController : MonoBehaviour
                     sliderVelocity = 1.2f;
                 }
 
-                if (leftCentralRayCollision)
+                if (rightCentralRayCollision)
                 {
                     //depdning on the situation wall or bounce collisions must be calculations
-                    if (leftCentralRayHit.collider.tag == "Block" && bounceTime > Time.time && direction == Directions.Right)
+                    if (rightCentralRayHit.collider.tag == "Block" && bounceTime > Time.time && direction == Directions.Right)
                     {
                         if (direction == Directions.Right)
                         {
@@ -482,7 +481,7 @@ public class RunnerController : MonoBehaviour
                         Instantiate(jetpackParticle, dustParticle.transform.position, dustParticle.transform.rotation);
 
                     }
-                    else if (leftCentralRayHit.collider.tag == "Block" && bounceTime <= Time.time && direction == Directions.Right)
+                    else if (rightCentralRayHit.collider.tag == "Block" && bounceTime <= Time.time && direction == Directions.Right)
                     {
                         isDead = true;
                         Instantiate(jetpackParticle, dustParticle.transform.position, dustParticle.transform.rotation);
@@ -491,10 +490,10 @@ public class RunnerController : MonoBehaviour
 
                 }
 
-                if (rightCentralRayCollision2)
+                if (leftCentralRayCollision)
                 {
                     //depdning on the situation wall or bounce collisions must be calculations
-                    if (rightCentralRayHit2.collider.tag == "Block" && bounceTime > Time.time && direction == Directions.Left)
+                    if (leftCentralRayHit.collider.tag == "Block" && bounceTime > Time.time && direction == Directions.Left)
                     {
                         if (direction == Directions.Left)
                         {
@@ -512,7 +511,7 @@ public class RunnerController : MonoBehaviour
                         isOnRotateCounter = 0;
 
                     }
-                    else if (rightCentralRayHit2.collider.tag == "Block" && bounceTime <= Time.time && direction == Directions.Left)
+                    else if (leftCentralRayHit.collider.tag == "Block" && bounceTime <= Time.time && direction == Directions.Left)
                     {
                         isDead = true;
                         Instantiate(jetpackParticle, dustParticle.transform.position, dustParticle.transform.rotation);
@@ -925,8 +924,8 @@ public class RunnerController : MonoBehaviour
                             rigidbody.velocity = new Vector3(-17f, 0, 0);
 
                             GameController.PlaySound(doubleJumpSound);
-                            GameObject boostEffethct = (GameObject)Instantiate(boostRightParticle);
-                            boostEffethct.transform.position = transform.position;
+                            GameObject boostEffect = (GameObject)Instantiate(boostRightParticle);
+                            boostEffect.transform.position = transform.position;
                             boostedLeft = true;
 
 
@@ -937,8 +936,8 @@ public class RunnerController : MonoBehaviour
                             if (swipeRight && !boostedRight && direction == Directions.Left)
                             {
                                 GameController.PlaySound(doubleJumpSound);
-                                GameObject boostEffethct = (GameObject)Instantiate(boostLeftParticle);
-                                boostEffethct.transform.position = transform.position;
+                                GameObject boostEffect = (GameObject)Instantiate(boostLeftParticle);
+                                boostEffect.transform.position = transform.position;
                                 animatedObject.animation.Play("Running");
                                 direction = Directions.Right;
                                 rigidbody.velocity = new Vector3(17, 0, 0);
