@@ -129,7 +129,7 @@ public class LevelHolder : MonoBehaviour {
 				// Clicking a locked level selects nothing.
 				if(rayCastHit.collider == this.collider && unlocked == true && neededAluminium <= LevelsController.sumOfAluminium)
 				{
-					selectedLevel = this as LevelHolder;
+					selectedLevel = this;
 				}
 			}
 		}

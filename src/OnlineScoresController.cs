@@ -319,7 +319,7 @@ public class OnlineScoresController : MonoBehaviour {
 		
 			// levelNum is passed as the score's mode, so it selects which leaderboard receives the
 			// result.
-			Score newScore = scoreController.CreateScore((double)score, levelNum);
+			Score newScore = scoreController.CreateScore(score, levelNum);
 			scoreController.Submit(newScore);
 		}
 	}

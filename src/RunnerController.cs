@@ -222,28 +222,28 @@ public class RunnerController : MonoBehaviour
         {
             // Screen y grows upward, so a negative start-minus-current value means the finger
             // moved up.
-            if (startMouseY / (float)Screen.height - Input.mousePosition.y / Screen.height < -sensor)
+            if (startMouseY / Screen.height - Input.mousePosition.y / Screen.height < -sensor)
             {
                 swipeUp = true;
                 startMouseX = Input.mousePosition.x;
                 startMouseY = Input.mousePosition.y;
                 alreadySwiped = true;
             }
-            else if (startMouseY / (float)Screen.height - Input.mousePosition.y / Screen.height > sensor)
+            else if (startMouseY / Screen.height - Input.mousePosition.y / Screen.height > sensor)
             {
                 swipeDown = true;
                 startMouseX = Input.mousePosition.x;
                 startMouseY = Input.mousePosition.y;
                 alreadySwiped = true;
             }
-            else if (startMouseX / (float)Screen.width - Input.mousePosition.x / Screen.width < -sensor)
+            else if (startMouseX / Screen.width - Input.mousePosition.x / Screen.width < -sensor)
             {
                 swipeRight = true;
                 startMouseX = Input.mousePosition.x;
                 startMouseY = Input.mousePosition.y;
                 alreadySwiped = true;
             }
-            else if (startMouseX / (float)Screen.width - Input.mousePosition.x / Screen.width > sensor)
+            else if (startMouseX / Screen.width - Input.mousePosition.x / Screen.width > sensor)
             {
                 swipeLeft = true;
                 startMouseX = Input.mousePosition.x;
@@ -679,7 +679,7 @@ public class RunnerController : MonoBehaviour
                             rotateAngle = 360;
                         }
                     }
-                    roundRotation = (float)rotateAngle + 180;
+                    roundRotation = rotateAngle + 180;
                     isOnRotateCounter = 960;
                     rigidbody.useGravity = false;
                     rigidbody.velocity = new Vector3(0, 0, 0);
