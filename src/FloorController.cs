@@ -18,7 +18,7 @@ public class FloorController : MonoBehaviour {
 			Destroy (other.gameObject);
 			// State 1 means the run ended in failure; the GUI and the score submission react to
 			// it.
-			GameController.gameState = 1;
+			GameController.gameState = GameController.GameState.GAME_OVER;
 		}
 		
 		if(other.tag == "Ragdoll"){

@@ -5,7 +5,7 @@ public class GameController : MonoBehaviour
 	/// <summary>
 	/// 0 = playing, 1 = failed, 2 = finished (as used by the GUI).
 	/// </summary>
-	public static int gameState = 0;
+	public static int gameState = GameState.RUNNING;
 	public static class GameState {
 		public const int RUNNING = 0;
 		public const int GAME_OVER = 1;
@@ -34,7 +34,7 @@ public class GameController : MonoBehaviour
 		onlineScores = (OnlineScoresController)FindObjectOfType(typeof(OnlineScoresController));
 		
 		DistanceCounter.distance = 0;
-		gameState = 0;
+		gameState = GameState.RUNNING;
 		numberOfBars = 0;
 		preStart = true;
 		isPaused = false;
@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour
 		}
 		
 		// Submits only once per run and only after the hero has moved past x = 1.
-		if (gameState == 1 && DistanceCounter.distance > 1 && scoreSubmitted == false) {
+		if (gameState == GameState.GAME_OVER && DistanceCounter.distance > 1 && scoreSubmitted == false) {
 			if(onlineScores != null){
 				onlineScores.ReportScore(DistanceCounter.distance+survivalPoints, "0", 0);
 					// The local best is updated only when the online controller exists, because it

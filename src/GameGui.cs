@@ -75,7 +75,7 @@ public class GameGui : MonoBehaviour {
 				pausedMenu.SetActiveRecursively(false);
 		}
 		
-		if(GameController.gameState == 1){
+		if(GameController.gameState == GameController.GameState.GAME_OVER){
 			if(nextMissionText.gameObject.active)
 				nextMissionText.gameObject.SetActiveRecursively(false);
 			
@@ -111,7 +111,7 @@ public class GameGui : MonoBehaviour {
 		}
 		
 		// Pausing is possible only while the game is playing.
-		if(GameController.gameState == 0 && foundRay && hitHolder.collider == pauseButton.collider)
+		if(GameController.gameState == GameController.GameState.RUNNING && foundRay && hitHolder.collider == pauseButton.collider)
 		{
 			GameController.isPaused = true;
 		}

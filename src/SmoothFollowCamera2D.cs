@@ -71,7 +71,7 @@ public class SmoothFollowCamera2D : MonoBehaviour {
 					
 					// In game state 1 the camera eases in toward z = -12, overriding the
 					// aspect-based depth.
-					if(GameController.gameState==1)
+					if(GameController.gameState==GameController.GameState.GAME_OVER)
 					{
 						zPos = Mathf.SmoothDamp (thisTransform.position.z, -12, ref velocity.z, smoothTime);
 					}
