@@ -44,8 +44,8 @@ public class GameGui : MonoBehaviour {
 		
 		// One raycast per click is shared by every button check below.
 		if(Input.GetMouseButtonDown(0)){
-			Ray ray2 = orthoCamera.camera.ScreenPointToRay(Input.mousePosition);
-			foundRay = Physics.Raycast(ray2, out hitHolder, 100);
+			Ray ray = orthoCamera.camera.ScreenPointToRay(Input.mousePosition);
+			foundRay = Physics.Raycast(ray, out hitHolder, 100);
 		}
 		
 		if(GameController.isPaused)

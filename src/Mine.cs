@@ -6,11 +6,11 @@ public class Mine : MonoBehaviour {
 	public bool isSurvivor = false;
 	void Start () {
 		if(isSurvivor == true){
-			var fwd = transform.TransformDirection (Vector3.down);
+			var down = transform.TransformDirection (Vector3.down);
 			RaycastHit hit;
 			// Survivor mines drop onto the first collider within 90 units below; if that is not
 			// tagged "Block", the mine removes itself.
-			bool hitSomething = Physics.Raycast (transform.position,fwd, out hit, 90);
+			bool hitSomething = Physics.Raycast (transform.position,down, out hit, 90);
 			if (hitSomething && hit.collider.tag == "Block") {
 				transform.position = hit.point + new Vector3 (0, 0, 0);
 			} else {
